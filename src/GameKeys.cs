@@ -49,7 +49,7 @@ public class GameKeys : MonoBehaviour {
     public static string kPrefPlayerCharacters = "PlayerChars";
 
     /// <summary>
-    /// Filled nowhere here. A missing entry reads as not unlocked, so reports repeat.
+    /// GameCenter marks each achievement it reports. A missing entry reads as not unlocked.
     /// </summary>
     public static Dictionary<string, bool> achievementDic = new Dictionary<string, bool> ();
 

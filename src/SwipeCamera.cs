@@ -48,7 +48,7 @@ public class SwipeCamera : MonoBehaviour {
 
     void Update()
     {
-        if (transform.position.x <= -minScrollX && touchEnded)
+        if (transform.position.x <= minScrollX && touchEnded)
         {
             rbody.velocity = Vector3.zero;
             // With smothing 5 the Lerp factor is 500 × deltaTime, about 8.3 at 60 fps. Lerp clamps
