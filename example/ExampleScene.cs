@@ -184,5 +184,6 @@ public class ExampleScene
         Console.WriteLine(Commands);
         Console.WriteLine(scene.Status());
         for (string line; (line = Console.ReadLine()) != null;) Console.WriteLine(scene.Run(line));
+        PlayerPrefs.Save(); // Unity writes PlayerPrefs when the application quits
     }
 }
