@@ -16,9 +16,9 @@ using System.Text;
 namespace UnityEngine
 {
     public enum Space { World, Self }
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
     public enum TextureFormat { RGB24 }
-    public enum KeyCode { Escape, K, S }
+    public enum KeyCode { Escape }
 
     /// <summary>The host's part: one frame (Awake and OnEnable, Start, Update, physics, coroutines), or
     /// the unloading of every object.</summary>
@@ -366,7 +366,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float mass = 1, drag;
-        public void AddForce(Vector3 force, ForceMode mode) => velocity += force * ((mode == ForceMode.Impulse ? 1 : Time.deltaTime) / mass);
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force * (1 / mass);
     }
 
     public static class Physics
