@@ -65,8 +65,8 @@ public class ExampleScene
             var button = Touchable(buttons[i], GameKeys.layerButton);
             button.AddComponent<MeshRenderer>().sharedMaterial = buttonMaterial;
             button.AddComponent<WorldToScreenPos>().PosValue = new Vector3(0.1f + 0.2f * (i % 5), i < 5 ? 0.1f : 0.2f, 0.25f);
-            game.buttonUnlock = button;
         }
+        game.buttonUnlock = GameObject.FindWithTag("ButtonBuy");
         for (int i = 1; i <= 25; i++)
         {
             var character = Touchable("Char" + i, GameKeys.layerPlayer);

@@ -15,7 +15,7 @@ using System.Text;
 #pragma warning disable CS0660, CS0661
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { World }
     public enum ForceMode { Impulse }
     public enum TextureFormat { RGB24 }
     public enum KeyCode { Escape }
