@@ -115,13 +115,10 @@ public class SwipeCamera : MonoBehaviour {
         
         touchEnded = true;
 
-        if (transform.position.x <= -minScrollX)
+        if (transform.position.x <= minScrollX || transform.position.x >= maxScrollX)
         {
-            if (transform.position.x >= maxScrollX)
-            {
-                rbody.velocity = Vector3.zero;
-                return;
-            }
+            rbody.velocity = Vector3.zero;
+            return;
         }
 
 		// The impulse is mass × -finalMove, so the velocity change is always -finalMove whatever

@@ -51,7 +51,8 @@ public class ThemeManager : MonoBehaviour {
 
 		}
 
-		themeClrs = null;
+		if(!isTesting)
+			themeClrs = null;
 	}
 
 	void Update () {

@@ -300,7 +300,7 @@ public class TouchDetect : MonoBehaviour {
 		// A character reacts only once the fling has almost stopped and the tapped object is the
 		// centred one. Owned characters raise MyTouchDetectSelectAtIndex with their 1-based
 		// number; others start unlocking.
-		if (SwipeCamera.rbody.velocity.x <= 0.1 && ZoomByCollision.currentObject.tag == gameObject.tag)
+		if (Mathf.Abs(SwipeCamera.rbody.velocity.x) <= 0.1 && ZoomByCollision.currentObject.tag == gameObject.tag)
 		{
 	        if (ZoomByCollision.currentObject.GetComponent<SetSelected>().isPurchased)
 			{

@@ -235,6 +235,10 @@ public class JobTests : IDisposable
         Assert.True(GameKeys.MAINCOLOR == tile.color);
         Assert.True(GameKeys.MAINCOLOR == scene.game.textScore.color);
         Assert.True(GameKeys.PRIMERYCOLOR * GameKeys.PRIMERYCOLOR / 2f == scene.game.textScore.GetComponent<Shadow>().effectColor);
+        var testing = new GameObject("ThemeTesting").AddComponent<ThemeManager>();
+        testing.themeClrs = ThemeManager.themeColor; // isTesting as it defaults: theme 0 at once
+        Run("wait 1");
+        Assert.True(ThemeManager.themeColor[0].mainColor == GameKeys.MAINCOLOR);
     }
 
     [Fact]
