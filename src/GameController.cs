@@ -180,7 +180,7 @@ public class GameController : MonoBehaviour {
 
 			} else if (UnlockCharacterPopUp.instance.CheckPossiblityOfUnlockedCharacter () && PlayerPrefs.GetInt (GameKeys.kPrefCharacterPopupCount) >= GameKeys.NewCharacterPopUpCount) {
 
-				UnlockCharacterPopUp.instance.OpenRateUsPopUp ();
+				UnlockCharacterPopUp.instance.OpenUnlockCharacterPopUp ();
 
 			}
 
@@ -192,7 +192,7 @@ public class GameController : MonoBehaviour {
 
 			} else if (UnlockCharacterPopUp.instance.CheckPossiblityOfUnlockedCharacter () && PlayerPrefs.GetInt (GameKeys.kPrefCharacterPopupCount) >= GameKeys.NewCharacterPopUpCount) {
 
-				UnlockCharacterPopUp.instance.OpenRateUsPopUp ();
+				UnlockCharacterPopUp.instance.OpenUnlockCharacterPopUp ();
 
 			}
 		}

@@ -26,7 +26,7 @@ public class UnlockCharacterPopUp : MonoBehaviour {
 		return false;
 	}
 
-	public void OpenRateUsPopUp () {
+	public void OpenUnlockCharacterPopUp () {
 		isUnlockCharPopedUp = true;
 		popUp.SetActive (true);
 	}
