@@ -282,9 +282,9 @@ public class TouchDetect : MonoBehaviour {
 		Application.LoadLevel(i);
 	}
 
-	void MyChartboostVideoDismissed(int reword)
+	void MyChartboostVideoDismissed(int reward)
 	{
-		GameController.instance.AddTotalCoin(reword);
+		GameController.instance.AddTotalCoin(reward);
 	}
 
 	void MyAnimationControllerReversedHomeOrGameoverAnimationCompleted()
