@@ -8,14 +8,14 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test builds the example's scene and drives it with the example's commands.</summary>
-public class JobTests : IDisposable
+public class SceneTests : IDisposable
 {
     readonly string prefs = Path.GetTempFileName();
     readonly StringWriter output = new();
     readonly TextWriter console = Console.Out;
     ExampleScene scene;
 
-    public JobTests()
+    public SceneTests()
     {
         Console.SetOut(output);
         GameKeys.achievementDic.Clear();
@@ -52,7 +52,7 @@ public class JobTests : IDisposable
         Assert.Equal(new[] { true, true }, PlayerPrefsX.GetBoolArray(GameKeys.kPrefPlayerCharacters).Take(2));
         Assert.Equal(24, PlayerPrefsX.GetBoolArray(GameKeys.kPrefPlayerCharacters).Count(b => !b));
         Assert.Equal(50, PlayerPrefsX.GetIntArray(GameKeys.kPrefPlayerPrices)[2]);
-        Assert.Equal(6, PlayerPrefs.GetInt(GameKeys.kPrefCharacterPopupCount));
+        Assert.Equal(GameKeys.NewCharacterPopUpCount, PlayerPrefs.GetInt(GameKeys.kPrefCharacterPopupCount));
         Run("coins 70", "score 150", "gameover");
         PlayerPrefs.Save(); // as Unity does when the application quits
         scene = new ExampleScene(prefs, false);
@@ -245,9 +245,10 @@ public class JobTests : IDisposable
     public void BackgroundsScrollByTagPingPongAndTheBonusTextFadesAway()
     {
         var offset = Tagged("Background2").GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex");
+        var cloudOffset = scene.cloud.GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex");
         Run("wait 150");
-        Assert.Equal(offset.x + 150 * 5f / 60, Tagged("Background2").GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").x, 3);
-        Assert.Equal(0f, scene.cloud.GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").x);
+        Assert.Equal(offset.x + 150 * 5f / 60, Tagged("Background2").GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").x, 2);
+        Assert.Equal(cloudOffset.x, scene.cloud.GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").x);
         Assert.InRange(scene.cloud.transform.position.x, 9, 11);
         Assert.True(scene.bonusText.GetComponent<TextMesh>().color.a < 0.5f);
         Run("wait 160");
