@@ -19,6 +19,7 @@ public class SceneTests : IDisposable
     {
         Console.SetOut(output);
         GameKeys.achievementDic.Clear();
+        GameKeys.BackgroundScroll1 = GameKeys.BackgroundScroll2 = GameKeys.BackgroundScroll3 = default;
         scene = new ExampleScene(prefs, false);
     }
 
@@ -247,7 +248,7 @@ public class SceneTests : IDisposable
         var offset = Tagged("Background2").GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex");
         var cloudOffset = scene.cloud.GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex");
         Run("wait 150");
-        Assert.Equal(offset.x + 150 * 5f / 60, Tagged("Background2").GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").x, 2);
+        Assert.Equal(offset.x + 150 * 5f / 60, Tagged("Background2").GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").x, 3);
         Assert.Equal(cloudOffset.x, scene.cloud.GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").x);
         Assert.InRange(scene.cloud.transform.position.x, 9, 11);
         Assert.True(scene.bonusText.GetComponent<TextMesh>().color.a < 0.5f);
